@@ -263,7 +263,7 @@ public class Manager : MonoBehaviour {
             this.car_materials[6].SetColor("_Color",
                 Color.Lerp(this.car_materials[6].color, this.colorChanged, lerp));
         }
-        else if (isColorChanged && CanColor(activeObject.transform.name))
+        else if (isColorChanged && CanColor(activeObject.transform.name) && GetMaterialForCar(activeObject.transform.name) != null)
         {
 
             // normal car
@@ -272,7 +272,7 @@ public class Manager : MonoBehaviour {
                 .SetColor("_Color",
                     Color.Lerp(GetMaterialForCar(activeObject.transform.name).color, this.colorChanged, lerp));
         }
-        else if (CanColor(activeObject.transform.name) && colorChanged == GetMaterialForCar(activeObject.transform.name).color)
+        else if (CanColor(activeObject.transform.name) && GetMaterialForCar(activeObject.transform.name) != null && colorChanged == GetMaterialForCar(activeObject.transform.name).color)
         {
             print("DISABLE COLORING");
             isColorChanged = false;
@@ -402,7 +402,7 @@ public class Manager : MonoBehaviour {
                 this.car_rims_materials[7].color = newCol;
             }
         }
-        else
+        else if (GetMaterialForCarRim(activeObject.transform.name) != null)
         {
             
             if (index == 0)

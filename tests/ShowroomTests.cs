@@ -130,6 +130,17 @@ public class ShowroomTests : IDisposable
 		m.carColor(9);
 		Assert.Equal(9, PlayerPrefs.GetInt("car"));
 		Assert.Equal(Color.blue, m.colorChanged);
+		// A colourable vehicle with no body or rim material of its own is left as it is.
+		m.objects[2].name = "Maz";
+		m.Next();
+		TextWriter error = Console.Error;
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		m.carColor(0);
+		m.carRimColor(0);
+		Frames(1);
+		Console.SetError(error);
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	[Fact]
