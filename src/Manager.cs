@@ -174,7 +174,7 @@ public class Manager : MonoBehaviour {
             firstbC.suspensionDistance += 0.8f;
             secondC.suspensionDistance += 0.8f;
         }
-        else
+        else if (firstbC != null && secondC != null)
         {
             firstbC.suspensionDistance -= 0.8f;
             secondC.suspensionDistance -= 0.8f;
@@ -211,7 +211,7 @@ public class Manager : MonoBehaviour {
             firstbC.suspensionDistance += 0.8f;
             secondC.suspensionDistance += 0.8f;
         }
-        else
+        else if (secondC != null && firstbC != null)
         {
             secondC.suspensionDistance -= 0.8f;
             firstbC.suspensionDistance -= 0.8f;
