@@ -68,13 +68,12 @@ public class Manager : MonoBehaviour {
 	        colorsPane.SetActive(false);
 	    }
 
-	    // GetInt returns 0 for a missing key, so a stored 0 cannot be told apart from no saved
-	    // choice. Either way it is replaced by the default body index 2 and, below, rim index 1.
-	    if (PlayerPrefs.GetInt("car") == 0)
+	    // With no saved choice the default body index is 2 and, below, the rim index is 1.
+	    if (!PlayerPrefs.HasKey("car"))
 	    {
 	        PlayerPrefs.SetInt("car",2); ;
 	    }
-	    if (PlayerPrefs.GetInt("rim") == 0)
+	    if (!PlayerPrefs.HasKey("rim"))
 	    {
 	        PlayerPrefs.SetInt("rim", 1); ;
 	    }

@@ -357,6 +357,11 @@ namespace UnityEngine
             return Read().TryGetValue(key, out int value) ? value : 0;
         }
 
+        public static bool HasKey(string key)
+        {
+            return Read().ContainsKey(key);
+        }
+
         public static void SetInt(string key, int value)
         {
             Dictionary<string, int> prefs = Read();
