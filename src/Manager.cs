@@ -147,8 +147,8 @@ public class Manager : MonoBehaviour {
     public void toggleUpFrontWheels()
     {
         WheelCollider[] allWc = activeObject.transform.GetComponentsInChildren<WheelCollider>();
-        WheelCollider firstbC = null;
-        WheelCollider secondC = null;
+        WheelCollider frontLeft = null;
+        WheelCollider frontRight = null;
 
         for (int i = 0; i < allWc.Length; i++)
         {
@@ -156,11 +156,11 @@ public class Manager : MonoBehaviour {
             // counts as the front-left wheel.
             if (allWc[i].transform.name.Contains("FL"))
             {
-                firstbC = allWc[i];
+                frontLeft = allWc[i];
             }
             if (allWc[i].transform.name.Contains("FR"))
             {
-                secondC = allWc[i];
+                frontRight = allWc[i];
             }
 
         }
@@ -168,15 +168,15 @@ public class Manager : MonoBehaviour {
         // Raise and lower share one threshold. At 0.2 or below both front wheels gain 0.8,
         // otherwise both lose 0.8, so 0.1 alternates with 0.9. If several colliders match, the
         // last one found is used.
-        if (firstbC != null && secondC != null && firstbC.suspensionDistance <= 0.2f)
+        if (frontLeft != null && frontRight != null && frontLeft.suspensionDistance <= 0.2f)
         {
-            firstbC.suspensionDistance += 0.8f;
-            secondC.suspensionDistance += 0.8f;
+            frontLeft.suspensionDistance += 0.8f;
+            frontRight.suspensionDistance += 0.8f;
         }
-        else if (firstbC != null && secondC != null)
+        else if (frontLeft != null && frontRight != null)
         {
-            firstbC.suspensionDistance -= 0.8f;
-            secondC.suspensionDistance -= 0.8f;
+            frontLeft.suspensionDistance -= 0.8f;
+            frontRight.suspensionDistance -= 0.8f;
         }
 
     }
@@ -184,8 +184,8 @@ public class Manager : MonoBehaviour {
     public void toggleUpBackWheels()
     {
         WheelCollider[] allWc = activeObject.transform.GetComponentsInChildren<WheelCollider>();
-        WheelCollider firstbC = null;
-        WheelCollider secondC = null;
+        WheelCollider rearRight = null;
+        WheelCollider rearLeft = null;
 
        
         
@@ -193,11 +193,11 @@ public class Manager : MonoBehaviour {
         {
             if (allWc[i].transform.name.Contains("RR"))
             {
-                firstbC = allWc[i];
+                rearRight = allWc[i];
             }
             if (allWc[i].transform.name.Contains("RL"))
             {
-                secondC = allWc[i];
+                rearLeft = allWc[i];
             }
 
 
@@ -205,15 +205,15 @@ public class Manager : MonoBehaviour {
 
         // The choice depends only on the RL wheel's suspension. Both rear wheels then move
         // together by 0.8.
-        if (secondC != null && firstbC != null && secondC.suspensionDistance <= 0.2f)
+        if (rearLeft != null && rearRight != null && rearLeft.suspensionDistance <= 0.2f)
         {
-            firstbC.suspensionDistance += 0.8f;
-            secondC.suspensionDistance += 0.8f;
+            rearRight.suspensionDistance += 0.8f;
+            rearLeft.suspensionDistance += 0.8f;
         }
-        else if (secondC != null && firstbC != null)
+        else if (rearLeft != null && rearRight != null)
         {
-            secondC.suspensionDistance -= 0.8f;
-            firstbC.suspensionDistance -= 0.8f;
+            rearLeft.suspensionDistance -= 0.8f;
+            rearRight.suspensionDistance -= 0.8f;
         }
     }
 
