@@ -657,40 +657,40 @@ public class Manager : MonoBehaviour {
     /// Checks run in order and the first substring match wins. A name containing none of these
     /// returns null.
     /// </summary>
-    public Material GetMaterialForCar(string str)
+    public Material GetMaterialForCar(string carName)
     {
-        if (str.Contains("Lambo"))
+        if (carName.Contains("Lambo"))
         {
             return car_materials[0];
         }
-        else if (str.Contains("SportL"))
+        else if (carName.Contains("SportL"))
         {
             return car_materials[1];
         }
-        else if (str.Contains("Muscle"))
+        else if (carName.Contains("Muscle"))
         {
             return car_materials[2];
         }
 
-        else if (str.Contains("ICC"))
+        else if (carName.Contains("ICC"))
         {
             return car_materials[5];
         }
 
-        else if (str.Contains("Motor1"))
+        else if (carName.Contains("Motor1"))
         {
             return car_materials[6];
         }
-        else if (str.Contains("Motor2"))
+        else if (carName.Contains("Motor2"))
         {
             return car_materials[7];
         }
-        else if (str.Contains("Model_1"))
+        else if (carName.Contains("Model_1"))
         {
             return car_materials[3];
         }
 
-        if (str.Contains("_VAN"))
+        if (carName.Contains("_VAN"))
         {
             return car_materials[7];
         }
@@ -714,39 +714,39 @@ public class Manager : MonoBehaviour {
         return true;
     }
 
-    public Material GetMaterialForCarRim(string str)
+    public Material GetMaterialForCarRim(string carName)
     {
-        if (str.Contains("Lambo"))
+        if (carName.Contains("Lambo"))
         {
             return car_rims_materials[0];
 
         }
-        else if (str.Contains("SportL"))
+        else if (carName.Contains("SportL"))
         {
             return car_rims_materials[1];
         }
-        else if (str.Contains("Muscle"))
+        else if (carName.Contains("Muscle"))
         {
             return car_rims_materials[2];
         }
-        else if (str.Contains("Muscle"))
+        else if (carName.Contains("Muscle"))
         {
             return car_rims_materials[5];
         }
-        else if (str.Contains("Motor1"))
+        else if (carName.Contains("Motor1"))
         {
             return car_rims_materials[6];
         }
-        else if (str.Contains("Motor2"))
+        else if (carName.Contains("Motor2"))
         {
             return car_rims_materials[7];
         }
-        else if (str.Contains("Model_1"))
+        else if (carName.Contains("Model_1"))
         {
             return car_rims_materials[3];
         }
 
-        if (str.Contains("_VAN"))
+        if (carName.Contains("_VAN"))
         {
             return car_rims_materials[3];
         }
@@ -847,10 +847,10 @@ public class Manager : MonoBehaviour {
     /// This is a case-sensitive substring test on the object name. Sport also matches names
     /// containing SportL.
     /// </summary>
-    public bool CanColor(string stri)
+    public bool CanColor(string carName)
     {
          
-        if (stri.Contains("Muscle") || stri.Contains("Maz") || stri.Contains("Lambo") || stri.Contains("PBR") || stri.Contains("Sport") || stri.Contains("Truck") || stri.Contains("Model_1") || stri.Contains("VAN"))
+        if (carName.Contains("Muscle") || carName.Contains("Maz") || carName.Contains("Lambo") || carName.Contains("PBR") || carName.Contains("Sport") || carName.Contains("Truck") || carName.Contains("Model_1") || carName.Contains("VAN"))
         {
             return true;
         }
