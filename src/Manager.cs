@@ -71,11 +71,11 @@ public class Manager : MonoBehaviour {
 	    // With no saved choice the default body index is 2 and, below, the rim index is 1.
 	    if (!PlayerPrefs.HasKey("car"))
 	    {
-	        PlayerPrefs.SetInt("car",2); ;
+	        PlayerPrefs.SetInt("car",2);
 	    }
 	    if (!PlayerPrefs.HasKey("rim"))
 	    {
-	        PlayerPrefs.SetInt("rim", 1); ;
+	        PlayerPrefs.SetInt("rim", 1);
 	    }
         // These need activeObject, so SetActiveObject must run first. carColor only sets the
         // target colour, and Update applies it gradually. carRimColor writes the materials
@@ -317,7 +317,6 @@ public class Manager : MonoBehaviour {
             {
                 Color newCol = new Color();
                 ColorUtility.TryParseHtmlString("#B98600FF", out newCol);
-                ColorUtility.TryParseHtmlString("#B98600FF", out newCol);
                 this.car_rims_materials[5].color = newCol;
                 this.car_rims_materials[4].color = newCol;
             }
@@ -375,7 +374,6 @@ public class Manager : MonoBehaviour {
             {
                 Color newCol = new Color();
                 ColorUtility.TryParseHtmlString("#B98600FF", out newCol);
-                ColorUtility.TryParseHtmlString("#B98600FF", out newCol);
                 this.car_rims_materials[6].color = newCol;
                 this.car_rims_materials[7].color = newCol;
             }
@@ -428,7 +426,6 @@ public class Manager : MonoBehaviour {
             if (index == 5)
             {
                 Color newCol = new Color();
-                ColorUtility.TryParseHtmlString("#B98600FF", out newCol);
                 ColorUtility.TryParseHtmlString("#B98600FF", out newCol);
                 GetMaterialForCarRim(activeObject.transform.name).color = newCol;
             }
